@@ -13,7 +13,7 @@ namespace KactusDiscovery
 		/// <param name="valueB">Puerto del servidor de aplicaciones.</param>
 		public ServiceWrapper(string valueA, string valueB)
 		{
-			ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/"));
+			ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/"));
 			g_channel = factory.CreateChannel();
 		}
 

@@ -25,7 +25,7 @@ namespace LanviLia.AppServer
 		public static ServiceHost Abrir(string puerto)
 		{
 			ServiceHost host = new ServiceHost(typeof(ServidorKactus));
-			host.AddServiceEndpoint(typeof(IBelvoRioWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + puerto + "/");
+			host.AddServiceEndpoint(typeof(IBelvoRioWCF), new NetTcpBinding(SecurityMode.Transport), "net.tcp://localhost:" + puerto + "/");
 			host.Open();
 			return host;
 		}
