@@ -274,13 +274,13 @@ namespace LanviLia
 			}
 			catch (CommunicationException ex2)
 			{
-				p_data_out = (object)0;
+				p_data_out = 0;
 				p_txtError = ex2.Message;
 				return 0;
 			}
 			catch (TimeoutException ex3)
 			{
-				p_data_out = (object)0;
+				p_data_out = 0;
 				p_txtError = ex3.Message;
 				return 0;
 			}
@@ -521,7 +521,7 @@ namespace LanviLia
 		{
 			if (com != null)
 			{
-				IClientChannel channel = (IClientChannel)(object)com;
+				IClientChannel channel = (IClientChannel)com;
 				if (channel.State == System.ServiceModel.CommunicationState.Faulted)
 				{
 					channel.Abort();
