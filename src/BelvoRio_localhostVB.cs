@@ -156,8 +156,7 @@ namespace LanviLia
 		{
 			try
 			{
-				object result = com.AS_GetProviderNames();
-				return result;
+				return com.AS_GetProviderNames();
 			}
 			catch (FaultException ex)
 			{
@@ -166,8 +165,7 @@ namespace LanviLia
 			catch (CommunicationException)
 			{
 				InicializaServer();
-				object result2 = com.AS_GetProviderNames();
-				return result2;
+				return com.AS_GetProviderNames();
 			}
 			catch (TimeoutException ex3)
 			{
@@ -183,8 +181,7 @@ namespace LanviLia
 		{
 			try
 			{
-				object result = com.AS_GetParams(ProviderName, ref OwnerData);
-				return result;
+				return com.AS_GetParams(ProviderName, ref OwnerData);
 			}
 			catch (FaultException ex)
 			{
@@ -193,8 +190,7 @@ namespace LanviLia
 			catch (CommunicationException)
 			{
 				InicializaServer();
-				object result2 = com.AS_GetParams(ProviderName, ref OwnerData);
-				return result2;
+				return com.AS_GetParams(ProviderName, ref OwnerData);
 			}
 			catch (TimeoutException ex3)
 			{
@@ -210,8 +206,7 @@ namespace LanviLia
 		{
 			try
 			{
-				object result = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-				return result;
+				return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
 			}
 			catch (FaultException ex)
 			{
@@ -220,8 +215,7 @@ namespace LanviLia
 			catch (CommunicationException)
 			{
 				InicializaServer();
-				object result2 = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-				return result2;
+				return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
 			}
 			catch (TimeoutException ex3)
 			{
@@ -262,9 +256,8 @@ namespace LanviLia
 			try
 			{
 				this.g_data_in = p_data_in;
-				object[] array = (object[])p_data_in;
 				object[] right;
-				int result = com.ProgramLogin(array, out right, out p_txtError);
+				int result = com.ProgramLogin((object[])p_data_in, out right, out p_txtError);
 				p_data_out = right;
 				return result;
 			}
@@ -381,9 +374,8 @@ namespace LanviLia
 		{
 			try
 			{
-				object[] pArrPrograma2 = (object[])pArrPrograma;
 				object[] right;
-				com.BuscarPathProgramaArreglo(pArrPrograma2, pStParams, pStTipUsua, pStCodUsua, out right);
+				com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out right);
 				pDataOUT = right;
 			}
 			catch (FaultException ex)
@@ -408,9 +400,7 @@ namespace LanviLia
 		{
 			try
 			{
-				object[] pDataIN2 = (object[])pDataIN;
-				int result = com.GenerarRMT(pDataIN2);
-				return result;
+				return com.GenerarRMT((object[])pDataIN);
 			}
 			catch (FaultException ex)
 			{
@@ -434,8 +424,7 @@ namespace LanviLia
 		{
 			try
 			{
-				object[] pDataIN2 = (object[])pDataIN;
-				com.AsignaEmpresa(pDataIN2);
+				com.AsignaEmpresa((object[])pDataIN);
 			}
 			catch (FaultException ex)
 			{
@@ -460,8 +449,7 @@ namespace LanviLia
 			object[] right;
 			try
 			{
-				object[] pDataIN2 = (object[])pDataIN;
-				int result = com.EjecutarSQL(pDataIN2, out right, out pStError);
+				int result = com.EjecutarSQL((object[])pDataIN, out right, out pStError);
 				pDataOUT = right;
 				return result;
 			}
@@ -472,16 +460,14 @@ namespace LanviLia
 			catch (CommunicationException)
 			{
 				this.InicializaServer();
-				object[] pDataIN3 = (object[])pDataIN;
-				int result2 = com.EjecutarSQL(pDataIN3, out right, out pStError);
+				int result2 = com.EjecutarSQL((object[])pDataIN, out right, out pStError);
 				pDataOUT = right;
 				return result2;
 			}
 			catch (TimeoutException)
 			{
 				this.InicializaServer();
-				object[] pDataIN4 = (object[])pDataIN;
-				int result3 = com.EjecutarSQL(pDataIN4, out right, out pStError);
+				int result3 = com.EjecutarSQL((object[])pDataIN, out right, out pStError);
 				pDataOUT = right;
 				return result3;
 			}
