@@ -73,21 +73,21 @@ namespace LanviLia
 			{
 				Params = "";
 			}
-			object[] right;
+			object[] input;
 			if (Params is object[] && !(Params is DBNull))
 			{
-				right = (object[])Params;
+				input = (object[])Params;
 			}
 			else
 			{
-				right = new object[]
+				input = new object[]
 				{
 					Params
 				};
 			}
 			try
 			{
-				object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref right, ref OwnerData);
+				object result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref input, ref OwnerData);
 				Params = "";
 				return result;
 			}
@@ -98,14 +98,14 @@ namespace LanviLia
 			catch (CommunicationException)
 			{
 				InicializaServer();
-				object result2 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref right, ref OwnerData);
+				object result2 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref input, ref OwnerData);
 				Params = "";
 				return result2;
 			}
 			catch (TimeoutException)
 			{
 				InicializaServer();
-				object result3 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref right, ref OwnerData);
+				object result3 = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref input, ref OwnerData);
 				Params = "";
 				return result3;
 			}
@@ -117,21 +117,21 @@ namespace LanviLia
 
 		public object AS_DataRequest(string ProviderName, object Data)
 		{
-			object[] right;
+			object[] input;
 			if (!(Data is DBNull))
 			{
-				right = (object[])Data;
+				input = (object[])Data;
 			}
 			else
 			{
-				right = new object[]
+				input = new object[]
 				{
 					""
 				};
 			}
 			try
 			{
-				return com.AS_DataRequest(ProviderName, right);
+				return com.AS_DataRequest(ProviderName, input);
 			}
 			catch (FaultException ex)
 			{
@@ -140,7 +140,7 @@ namespace LanviLia
 			catch (CommunicationException)
 			{
 				InicializaServer();
-				return com.AS_DataRequest(ProviderName, right);
+				return com.AS_DataRequest(ProviderName, input);
 			}
 			catch (TimeoutException ex3)
 			{
@@ -256,9 +256,9 @@ namespace LanviLia
 			try
 			{
 				this.g_data_in = p_data_in;
-				object[] right;
-				int result = com.ProgramLogin((object[])p_data_in, out right, out p_txtError);
-				p_data_out = right;
+				object[] output;
+				int result = com.ProgramLogin((object[])p_data_in, out output, out p_txtError);
+				p_data_out = output;
 				return result;
 			}
 			catch (FaultException ex)
@@ -277,30 +277,30 @@ namespace LanviLia
 				p_txtError = ex3.Message;
 				return 0;
 			}
-			catch (Exception Exception_1)
+			catch (Exception ex4)
 			{
-				throw new COMException(Exception_1.Message);
+				throw new COMException(ex4.Message);
 			}
 		}
 
 		public int Generic(object pDataIN, out object pDataOUT)
 		{
-			object[] right;
+			object[] input;
 			if (pDataIN is DBNull)
 			{
-				right = new object[]
+				input = new object[]
 				{
 					""
 				};
 			}
 			else
 			{
-				right = (object[])pDataIN;
+				input = (object[])pDataIN;
 			}
 			try
 			{
 				object[] output;
-				int result = com.Generic(right, out output);
+				int result = com.Generic(input, out output);
 				pDataOUT = output;
 				return result;
 			}
@@ -374,9 +374,9 @@ namespace LanviLia
 		{
 			try
 			{
-				object[] right;
-				com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out right);
-				pDataOUT = right;
+				object[] output;
+				com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out output);
+				pDataOUT = output;
 			}
 			catch (FaultException ex)
 			{
@@ -446,11 +446,11 @@ namespace LanviLia
 
 		public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
 		{
-			object[] right;
+			object[] output;
 			try
 			{
-				int result = com.EjecutarSQL((object[])pDataIN, out right, out pStError);
-				pDataOUT = right;
+				int result = com.EjecutarSQL((object[])pDataIN, out output, out pStError);
+				pDataOUT = output;
 				return result;
 			}
 			catch (FaultException ex)
@@ -460,15 +460,15 @@ namespace LanviLia
 			catch (CommunicationException)
 			{
 				this.InicializaServer();
-				int result2 = com.EjecutarSQL((object[])pDataIN, out right, out pStError);
-				pDataOUT = right;
+				int result2 = com.EjecutarSQL((object[])pDataIN, out output, out pStError);
+				pDataOUT = output;
 				return result2;
 			}
 			catch (TimeoutException)
 			{
 				this.InicializaServer();
-				int result3 = com.EjecutarSQL((object[])pDataIN, out right, out pStError);
-				pDataOUT = right;
+				int result3 = com.EjecutarSQL((object[])pDataIN, out output, out pStError);
+				pDataOUT = output;
 				return result3;
 			}
 			catch (Exception ex4)
