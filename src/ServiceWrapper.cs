@@ -9,11 +9,11 @@ namespace KactusDiscovery
 	{
 		private T g_channel;
 
-		/// <param name="valueA">Nombre del equipo del servidor de aplicaciones.</param>
-		/// <param name="valueB">Puerto del servidor de aplicaciones.</param>
-		public ServiceWrapper(string valueA, string valueB)
+		/// <param name="equipo">Nombre del equipo del servidor de aplicaciones.</param>
+		/// <param name="puerto">Puerto del servidor de aplicaciones.</param>
+		public ServiceWrapper(string equipo, string puerto)
 		{
-			ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/"));
+			ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress("net.tcp://" + equipo + ":" + puerto + "/"));
 			g_channel = factory.CreateChannel();
 		}
 
